@@ -9,7 +9,7 @@ using System.ComponentModel;
 using Aspose.Email;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using MarkupConverter;
+using LumiSoft.Net.Mime;
 
 namespace MSGtoPSTConverter
 {
@@ -140,6 +140,7 @@ namespace MSGtoPSTConverter
                     // Loop through the list of folders to get the full path
                     foreach (clsFolderList fol in FolderList)
                     {
+                        if (stopItems == 1) break;
 
 
                         // Only checked folder content will be exported
@@ -212,6 +213,7 @@ namespace MSGtoPSTConverter
                                         // Adding Email information to the path 
                                         foreach (FileInfo fi in dInfo.GetFiles())
                                         {
+                                            if (stopItems == 1) break;
                                             // Need to stop execution when a limited version is running
                                             string ext = fi.Extension;
 
@@ -1392,8 +1394,7 @@ namespace MSGtoPSTConverter
 
             if (DialogResult.Yes == MessageBox.Show(StringTable.Get(2302), StringTable.Get(2350), MessageBoxButtons.YesNo))
             {
-                // The loop in LoadData does not read stopItems, so this flag alone does not stop
-                // the worker.
+                // LoadData reads this flag and stops adding folders and messages.
                 stopItems = 1;
 
                 try
