@@ -70,6 +70,10 @@ namespace MSGtoPSTConverter
                 // For each folder the function called
                 if (exportOption != "" && okButton.Text == StringTable.Get(20))
                 {
+                    // Without an export folder the PST would be written at the drive root: ask for
+                    // one first, and start nothing while none is chosen.
+                    if (string.IsNullOrEmpty(this.exportFolderPath)) BrowseEObtions(o, e);
+                    if (string.IsNullOrEmpty(this.exportFolderPath)) return;
                     // Any edition other than the one matching this value only gets a notice. The
                     // export still starts, and the 30-per-folder cap inside LoadData is what
                     // enforces the limit.
@@ -157,7 +161,8 @@ namespace MSGtoPSTConverter
                             FolderPath = fol.TreeNode.FullPath;
                             // Replace removes every occurrence of the root path, not only the
                             // leading one. For the root itself the result is empty, and for a
-                            // child the result still starts with the directory separator.
+                            // child the result still starts with the directory separator, whose
+                            // empty segment AddFolder and initFolder skip.
                             FolderPathTomake = FolderPath.Replace(rootPath, "");
 
                             // AddFolder only builds the folder chain. initFolder then walks the
@@ -297,6 +302,10 @@ namespace MSGtoPSTConverter
 
 
 
+                // Close has stopped the export and closed the form: no completion message, and
+                // the finally block below releases the store.
+                if (stopItems == 1) return;
+
                 // This point is reached for every export option, including ones with no branch
                 // above. Those show the completion message without writing anything.
                 if (okButton.InvokeRequired)
@@ -317,16 +326,31 @@ namespace MSGtoPSTConverter
                     okButton.Enabled = true;
                     MessageBox.Show(StringTable.Get(306), StringTable.Get(368));
                 }
-
-                // The store is released only after the completion message has been shown and
-                // dismissed. If an exception escapes earlier, this line is skipped and the store
-                // stays open.
-                ReleaseStore();
             }
             catch (Exception ex)
             {
 
-                // Exception while exporting the messages
+                // Exception while exporting the messages, such as a store that can't be created:
+                // the error is shown and OK is enabled again.
+                if (okButton.InvokeRequired)
+                {
+                    okButton.Invoke((MethodInvoker)delegate ()
+                    {
+                        okButton.Enabled = true;
+                        MessageBox.Show(ex.Message);
+                    });
+                }
+                else
+                {
+                    okButton.Enabled = true;
+                    MessageBox.Show(ex.Message);
+                }
+            }
+            finally
+            {
+                // The store is released after the completion message has been dismissed, and
+                // also when the export was stopped or an exception escaped.
+                ReleaseStore();
             }
         }
 
@@ -547,10 +571,9 @@ namespace MSGtoPSTConverter
         {
             try
             {
-                // The relative path produced by LoadData starts with the separator. The first
-                // segment is therefore empty and is looked up and, if absent, created like any
-                // other segment.
-                String[] folders = FolderPath.Split(Path.DirectorySeparatorChar);
+                // The relative path produced by LoadData starts with the separator. Empty
+                // segments are skipped, so the root itself maps to the PST's root folder.
+                String[] folders = FolderPath.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
                 //To create any folder structure in PST, first set the RootFolder
                 FolderInfo rootfolder = outlookStore.RootFolder;
 
@@ -678,7 +701,7 @@ namespace MSGtoPSTConverter
         public String AddFolder(String folderPath, String FolderType)
         {
             // Split the folder path and add folder one by one  
-            String[] folders = folderPath.Split(Path.DirectorySeparatorChar);
+            String[] folders = folderPath.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
             // Default folder type assigned to the folder based on the folder name or folder type
             if (FolderType == StringTable.Get(594) || FolderType == StringTable.Get(620))
             {
@@ -799,7 +822,7 @@ namespace MSGtoPSTConverter
                 Mime message = new Mime();
                 MimeEntity mainEntity = message.MainEntity;
                 mainEntity.To = new AddressList();
-                mailTo.Trim();
+                mailTo = mailTo.Trim();
                 if (mailTo != "")
                 {
                     try
@@ -861,7 +884,7 @@ namespace MSGtoPSTConverter
                     try
                     {
                         mainEntity.From = new AddressList();
-                        mailFrom.Trim();
+                        mailFrom = mailFrom.Trim();
                         string[] from = Regex.Split(mailFrom, StringTable.Get(938));
                         foreach (string sfrom in from)
                         {
@@ -913,7 +936,7 @@ namespace MSGtoPSTConverter
                     try
                     {
                         mainEntity.Cc = new AddressList();
-                        mailCc.Trim();
+                        mailCc = mailCc.Trim();
                         string[] to = Regex.Split(mailCc, StringTable.Get(938));
                         foreach (string scc in to)
                         {
@@ -965,7 +988,7 @@ namespace MSGtoPSTConverter
                     try
                     {
                         mainEntity.Bcc = new AddressList();
-                        mailBcc.Trim();
+                        mailBcc = mailBcc.Trim();
                         string[] to = Regex.Split(mailBcc, StringTable.Get(938));
                         foreach (string sbcc in to)
                         {
@@ -1101,10 +1124,9 @@ namespace MSGtoPSTConverter
             }
             catch
             {
-
+                // The message could not be written: an empty path tells the caller.
+                return "";
             }
-            // The path is returned whether or not the write succeeded, so the return value cannot
-            // be used to detect failure.
             return emlFilePath;
         }
 
@@ -1318,7 +1340,7 @@ namespace MSGtoPSTConverter
             if (result == DialogResult.OK)
             {
                 // The chosen folder is kept in the field used by getPSTPath. If no folder is
-                // picked, the field stays unset and the PST path starts with the separator alone.
+                // picked, the field stays unset and OK asks for one before it exports.
                 this.exportFolderPath = fbd.SelectedPath;
                 txtPSTFilePath.Text = exportFolderPath;
             }

@@ -27,8 +27,10 @@ public class ExportOptionsTests : IDisposable
         if (pstPath != null) File.Delete(pstPath);
     }
 
-    // Answers Yes to each modal message box that the form shows; a notice is closed by it too.
-    private static IDisposable AnswerMessageBoxes()
+    private int answeredBoxes;
+
+    // Answers Yes to each modal message box that the form shows, and counts them; a notice is closed by it too.
+    private IDisposable AnswerMessageBoxes()
     {
         var timer = new Timer { Interval = 100 };
         timer.Tick += (s, e) =>
@@ -36,6 +38,7 @@ public class ExportOptionsTests : IDisposable
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is ExportOptions)).ToList())
             {
                 box.DialogResult = DialogResult.Yes;
+                answeredBoxes++;
             }
         };
         timer.Start();
@@ -63,13 +66,17 @@ public class ExportOptionsTests : IDisposable
         using (AnswerMessageBoxes())
         {
             form.LoadData(form, new DoWorkEventArgs(null));
+            // A store that can't be created: the error is shown and OK works again.
+            form.DestinationStoreName = Path.Combine("Missing", "store");
+            form.LoadData(form, new DoWorkEventArgs(null));
         }
 
+        Assert.Equal(2, answeredBoxes);
+        Assert.True(form.Controls["okButton"].Enabled);
         using (PersonalStorage store = PersonalStorage.FromFile(pstPath, false))
         {
-            FolderInfo top = store.RootFolder.EnumerateFolders().Single(f => f.DisplayName == "");
-            FolderInfo checkedFolder = Assert.Single(top.EnumerateFolders());
-            Assert.Equal("Checked", checkedFolder.DisplayName);
+            Assert.DoesNotContain(store.RootFolder.EnumerateFolders(), f => f.DisplayName == "" || f.DisplayName == "Unchecked");
+            FolderInfo checkedFolder = store.RootFolder.EnumerateFolders().Single(f => f.DisplayName == "Checked");
             Assert.Equal("Deeper", Assert.Single(checkedFolder.EnumerateFolders()).DisplayName);
         }
     }
@@ -88,10 +95,12 @@ public class ExportOptionsTests : IDisposable
             form.LoadData(form, new DoWorkEventArgs(null));
         }
 
+        // Only the confirmation: a stopped export shows no completion message.
+        Assert.Equal(1, answeredBoxes);
         using (PersonalStorage store = PersonalStorage.FromFile(pstPath, false))
         {
             Assert.NotEmpty(store.RootFolder.EnumerateFolders());
-            Assert.DoesNotContain(store.RootFolder.EnumerateFolders(), f => f.DisplayName == "");
+            Assert.DoesNotContain(store.RootFolder.EnumerateFolders(), f => f.DisplayName == "Checked");
         }
     }
 
