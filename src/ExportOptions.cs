@@ -72,7 +72,7 @@ namespace MSGtoPSTConverter
                 {
                     // Without an export folder the PST would be written at the drive root: ask for
                     // one first, and start nothing while none is chosen.
-                    if (string.IsNullOrEmpty(this.exportFolderPath)) BrowseEObtions(o, e);
+                    if (string.IsNullOrEmpty(this.exportFolderPath)) BrowseExportFolder(o, e);
                     if (string.IsNullOrEmpty(this.exportFolderPath)) return;
                     // Any edition other than the one matching this value only gets a notice. The
                     // export still starts, and the 30-per-folder cap inside LoadData is what
@@ -382,30 +382,30 @@ namespace MSGtoPSTConverter
                     {
                         try
                         {
-                            AddressList addressess = msgMime.From;
-                            for (int i = 0; i < addressess.Count; i++)
+                            AddressList addresses = msgMime.From;
+                            for (int i = 0; i < addresses.Count; i++)
                             {
-                                if (addressess[i] != null)
+                                if (addresses[i] != null)
                                 {
                                     try
                                     {
                                         // Create variable for the message properties
-                                        MailboxAddress aadress = (MailboxAddress)addressess[i];
-                                        if (aadress != null)
+                                        MailboxAddress address = (MailboxAddress)addresses[i];
+                                        if (address != null)
                                         {
                                             // When the display name is empty, the email address is
                                             // used as the sender name, so SenderName is never left
                                             // blank by this branch.
-                                            if (aadress.DisplayName != "")
+                                            if (address.DisplayName != "")
                                             {
-                                                msg.SenderName = aadress.DisplayName;
+                                                msg.SenderName = address.DisplayName;
                                             }
                                             else
                                             {
-                                                msg.SenderName = aadress.EmailAddress;
+                                                msg.SenderName = address.EmailAddress;
                                             }
 
-                                            msg.SenderEmailAddress = aadress.EmailAddress;
+                                            msg.SenderEmailAddress = address.EmailAddress;
 
                                         }
                                     }
@@ -424,18 +424,18 @@ namespace MSGtoPSTConverter
                     {
                         try
                         {
-                            AddressList addressess = msgMime.Cc;
-                            for (int i = 0; i < addressess.Count; i++)
+                            AddressList addresses = msgMime.Cc;
+                            for (int i = 0; i < addresses.Count; i++)
                             {
-                                if (addressess[i] != null)
+                                if (addresses[i] != null)
                                 {
                                     try
                                     {
                                         // Create variable for the message properties
-                                        MailboxAddress aadress = (MailboxAddress)addressess[i];
-                                        if (aadress != null)
+                                        MailboxAddress address = (MailboxAddress)addresses[i];
+                                        if (address != null)
                                         {
-                                            msg.Recipients.Add(aadress.EmailAddress, aadress.DisplayName, MapiRecipientType.MAPI_CC);
+                                            msg.Recipients.Add(address.EmailAddress, address.DisplayName, MapiRecipientType.MAPI_CC);
                                         }
                                     }
                                     catch (Exception ex)
@@ -453,19 +453,19 @@ namespace MSGtoPSTConverter
                     {
                         try
                         {
-                            AddressList addressess = msgMime.Bcc;
-                            for (int i = 0; i < addressess.Count; i++)
+                            AddressList addresses = msgMime.Bcc;
+                            for (int i = 0; i < addresses.Count; i++)
                             {
-                                if (addressess[i] != null)
+                                if (addresses[i] != null)
                                 {
                                     try
                                     {
                                         // Create variable for the message properties
-                                        MailboxAddress aadress = (MailboxAddress)addressess[i];
-                                        if (aadress != null)
+                                        MailboxAddress address = (MailboxAddress)addresses[i];
+                                        if (address != null)
                                         {
 
-                                            msg.Recipients.Add(aadress.EmailAddress, aadress.DisplayName, MapiRecipientType.MAPI_BCC);
+                                            msg.Recipients.Add(address.EmailAddress, address.DisplayName, MapiRecipientType.MAPI_BCC);
                                         }
                                     }
                                     catch (Exception ex)
@@ -484,19 +484,19 @@ namespace MSGtoPSTConverter
                     {
                         try
                         {
-                            AddressList addressess = msgMime.To;
-                            for (int i = 0; i < addressess.Count; i++)
+                            AddressList addresses = msgMime.To;
+                            for (int i = 0; i < addresses.Count; i++)
                             {
-                                if (addressess[i] != null)
+                                if (addresses[i] != null)
                                 {
                                     try
                                     {
                                         // Create variable for the message properties
-                                        MailboxAddress aadress = (MailboxAddress)addressess[i];
-                                        if (aadress != null)
+                                        MailboxAddress address = (MailboxAddress)addresses[i];
+                                        if (address != null)
                                         {
 
-                                            msg.Recipients.Add(aadress.EmailAddress, aadress.DisplayName, MapiRecipientType.MAPI_TO);
+                                            msg.Recipients.Add(address.EmailAddress, address.DisplayName, MapiRecipientType.MAPI_TO);
                                         }
                                     }
                                     catch (Exception ex)
@@ -530,11 +530,11 @@ namespace MSGtoPSTConverter
         /// <summary>
         /// Strips both line-break strings from the table, so a multi-line value becomes one line.
         /// </summary>
-        private string RemoveNewLine(string sweet)
+        private string RemoveNewLine(string text)
         {
 
-            sweet = sweet.Replace(StringTable.Get(386), string.Empty);
-            return sweet.Replace(StringTable.Get(392), string.Empty);
+            text = text.Replace(StringTable.Get(386), string.Empty);
+            return text.Replace(StringTable.Get(392), string.Empty);
         }
         /// <summary>
         /// Create file from byte
@@ -937,8 +937,8 @@ namespace MSGtoPSTConverter
                     {
                         mainEntity.Cc = new AddressList();
                         mailCc = mailCc.Trim();
-                        string[] to = Regex.Split(mailCc, StringTable.Get(938));
-                        foreach (string scc in to)
+                        string[] cc = Regex.Split(mailCc, StringTable.Get(938));
+                        foreach (string scc in cc)
                         {
                             if (scc != "")
                             {
@@ -989,8 +989,8 @@ namespace MSGtoPSTConverter
                     {
                         mainEntity.Bcc = new AddressList();
                         mailBcc = mailBcc.Trim();
-                        string[] to = Regex.Split(mailBcc, StringTable.Get(938));
-                        foreach (string sbcc in to)
+                        string[] bcc = Regex.Split(mailBcc, StringTable.Get(938));
+                        foreach (string sbcc in bcc)
                         {
                             if (sbcc != "")
                             {
@@ -1072,14 +1072,14 @@ namespace MSGtoPSTConverter
                             {
                                 // emlFileName ends up holding only the last attachment's name.
                                 emlFileName = Path.GetFileName(item);
-                                MimeEntity attachment1 = mainEntity.ChildEntities.Add();
-                                attachment1.ContentType = MediaType_enum.Application_octet_stream;
-                                attachment1.ContentDisposition = ContentDisposition_enum.Attachment;
-                                attachment1.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
-                                attachment1.ContentDisposition_FileName = emlFileName;
+                                MimeEntity attachment = mainEntity.ChildEntities.Add();
+                                attachment.ContentType = MediaType_enum.Application_octet_stream;
+                                attachment.ContentDisposition = ContentDisposition_enum.Attachment;
+                                attachment.ContentTransferEncoding = ContentTransferEncoding_enum.Base64;
+                                attachment.ContentDisposition_FileName = emlFileName;
                                 // DataFromFile reads the attachment from disk now, so each path
                                 // must exist when this runs.
-                                attachment1.DataFromFile(item);
+                                attachment.DataFromFile(item);
                             }
 
 
@@ -1276,11 +1276,11 @@ namespace MSGtoPSTConverter
             return Regex.Replace(str, StringTable.Get(2188), StringTable.Get(392), RegexOptions.Compiled);
         }
 
-        private string read(string p)
+        private string ReadBase64(string base64)
         {
             // Throws FormatException for input that is not valid base64. The bytes are then
             // decoded as UTF-8.
-            byte[] data = System.Convert.FromBase64String(p);
+            byte[] data = System.Convert.FromBase64String(base64);
             return System.Text.Encoding.UTF8.GetString(data);
         }
 
@@ -1331,7 +1331,7 @@ namespace MSGtoPSTConverter
 
             return foundNode;
         }
-        private void BrowseEObtions(object o, EventArgs e)
+        private void BrowseExportFolder(object o, EventArgs e)
         {
             FolderBrowserDialog fbd = new FolderBrowserDialog();
 
@@ -1353,29 +1353,29 @@ namespace MSGtoPSTConverter
         public string getPSTPath(string SelectedFolder)
         {
 
-            string Options;
+            string pstPath;
 
-            Options = this.exportFolderPath + StringTable.Get(2234) + this.DestinationStoreName + StringTable.Get(2240);
+            pstPath = this.exportFolderPath + StringTable.Get(2234) + this.DestinationStoreName + StringTable.Get(2240);
             // An existing file of the same name is not reused. A timestamp is appended instead, so
             // each run writes to a new PST.
-            if (File.Exists(Options))
+            if (File.Exists(pstPath))
             {
 
-                string currtDateFormate;
-                DateTime currtDatetime = DateTime.Now;
+                string currentDateFormat;
+                DateTime currentDateTime = DateTime.Now;
                 // To convert the TimeString to only date             
-                currtDateFormate = currtDatetime.ToString();
-                currtDateFormate = currtDateFormate.Replace(StringTable.Get(386), "");
-                currtDateFormate = currtDateFormate.Replace(StringTable.Get(2234), "");
-                currtDateFormate = currtDateFormate.Replace(StringTable.Get(1910), "");
-                currtDateFormate = currtDateFormate.Replace(StringTable.Get(2252), "");
+                currentDateFormat = currentDateTime.ToString();
+                currentDateFormat = currentDateFormat.Replace(StringTable.Get(386), "");
+                currentDateFormat = currentDateFormat.Replace(StringTable.Get(2234), "");
+                currentDateFormat = currentDateFormat.Replace(StringTable.Get(1910), "");
+                currentDateFormat = currentDateFormat.Replace(StringTable.Get(2252), "");
 
                 // Append the current date to get a new PST file name
 
-                Options = this.exportFolderPath + StringTable.Get(2234) + this.DestinationStoreName + currtDateFormate + StringTable.Get(2240);
+                pstPath = this.exportFolderPath + StringTable.Get(2234) + this.DestinationStoreName + currentDateFormat + StringTable.Get(2240);
             }
 
-            return Options;
+            return pstPath;
 
         }
 
@@ -1449,7 +1449,7 @@ namespace MSGtoPSTConverter
         /// </summary>
         /// <param name="o"></param>
         /// <param name="e"></param>
-        private void FromClosing(object o, FormClosingEventArgs e)
+        private void ExportOptions_FormClosing(object o, FormClosingEventArgs e)
         {
             try
             {
@@ -1538,7 +1538,7 @@ namespace MSGtoPSTConverter
             this.browse.TabIndex = 6;
             this.browse.Text = "&Browse";
             this.browse.UseVisualStyleBackColor = true;
-            this.browse.Click += new System.EventHandler(this.BrowseEObtions);
+            this.browse.Click += new System.EventHandler(this.BrowseExportFolder);
             // 
             // PSTSelectionLabel
             // 
@@ -1634,7 +1634,7 @@ namespace MSGtoPSTConverter
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Show;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Attachment Handling (Convert output for Dallatia)";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FromClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ExportOptions_FormClosing);
             this.groupBoxPSTSelection.ResumeLayout(false);
             this.groupBoxPSTSelection.PerformLayout();
             this.ResumeLayout(false);
