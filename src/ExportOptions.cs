@@ -195,14 +195,14 @@ namespace MSGtoPSTConverter
                                         {
                                             // Running on the UI thread
                                             progressBar.Maximum = countfile;
-                                            lblExportingFolder.Text = StringTable.Get(194) + fol.TreeNode.FullPath.ToString() + StringTable.Get(240);
+                                            lblExportingFolder.Text = StringTable.Get(194) + fol.TreeNode.FullPath + StringTable.Get(240);
 
                                         });
                                     }
                                     else
                                     {
                                         progressBar.Maximum = countfile;
-                                        lblExportingFolder.Text = StringTable.Get(194) + fol.TreeNode.FullPath.ToString() + StringTable.Get(240);
+                                        lblExportingFolder.Text = StringTable.Get(194) + fol.TreeNode.FullPath + StringTable.Get(240);
                                     }
 
                                     if (countfile > 0)
@@ -212,8 +212,6 @@ namespace MSGtoPSTConverter
                                         // limit below applies per folder, not to the whole run.
                                         int i = 0;
                                         // For each folder, count the number of files
-
-                                        int cntFile = countfile;
 
                                         // Adding Email information to the path 
                                         foreach (FileInfo fi in dInfo.GetFiles())
@@ -520,7 +518,6 @@ namespace MSGtoPSTConverter
 
                 // The dates come from the main entity once, after all entities are processed, and
                 // are set only when MimeEntities is not null.
-                DateTime d = tempmime.MainEntity.Date;
                 msg.DeliveryTime = tempmime.MainEntity.Date;
                 msg.ClientSubmitTime = tempmime.MainEntity.Date;
             }
@@ -833,10 +830,9 @@ namespace MSGtoPSTConverter
                             if (sTo != "")
                             {
                                 string[] sTotemp = Regex.Split(sTo, StringTable.Get(944));
-                                int iSplitCount = 0;
+                                int iSplitCount = sTotemp.Length;
                                 string Username = "";
                                 string EmailAddress = "";
-                                iSplitCount = sTotemp.Length;
                                 // A single part means no display name was given, so the whole
                                 // entry becomes the address.
                                 if (iSplitCount == 1)
@@ -853,8 +849,7 @@ namespace MSGtoPSTConverter
 
                                         // The replacement strips a character from the address part
                                         // after the split, so it does not end up in the address.
-                                        String TempAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
-                                        EmailAddress = TempAddress;
+                                        EmailAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
 
                                     }
 
@@ -891,8 +886,7 @@ namespace MSGtoPSTConverter
                             if (sfrom != "")
                             {
                                 string[] sfromtemp = Regex.Split(sfrom, StringTable.Get(944));
-                                int iSplitCount = 0;
-                                iSplitCount = sfromtemp.Length;
+                                int iSplitCount = sfromtemp.Length;
                                 if (iSplitCount == 1)
                                 {
                                     // no display value sent so assign Email Address as Display Name
@@ -908,8 +902,7 @@ namespace MSGtoPSTConverter
                                         Username = sfromtemp[0];
                                         EmailAddress = sfromtemp[1];
 
-                                        String TempAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
-                                        EmailAddress = TempAddress;
+                                        EmailAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
 
                                     }
 
@@ -943,8 +936,7 @@ namespace MSGtoPSTConverter
                             if (scc != "")
                             {
                                 string[] sCcTemp = Regex.Split(scc, StringTable.Get(944));
-                                int iSplitCount = 0;
-                                iSplitCount = sCcTemp.Length;
+                                int iSplitCount = sCcTemp.Length;
                                 if (iSplitCount == 1)
                                 {
                                     // no display value sent so assign Email Address as Display Name
@@ -960,8 +952,7 @@ namespace MSGtoPSTConverter
                                         Username = sCcTemp[0];
                                         EmailAddress = sCcTemp[1];
 
-                                        String TempAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
-                                        EmailAddress = TempAddress;
+                                        EmailAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
 
                                     }
 
@@ -995,8 +986,7 @@ namespace MSGtoPSTConverter
                             if (sbcc != "")
                             {
                                 string[] sBccTemp = Regex.Split(sbcc, StringTable.Get(944));
-                                int iSplitCount = 0;
-                                iSplitCount = sBccTemp.Length;
+                                int iSplitCount = sBccTemp.Length;
                                 if (iSplitCount == 1)
                                 {
                                     // no display value sent so assign Email Address as Display Name
@@ -1012,8 +1002,7 @@ namespace MSGtoPSTConverter
                                         Username = sBccTemp[0];
                                         EmailAddress = sBccTemp[1];
 
-                                        String TempAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
-                                        EmailAddress = TempAddress;
+                                        EmailAddress = EmailAddress.Replace(StringTable.Get(950), StringTable.Get(392));
 
                                     }
 
@@ -1141,7 +1130,6 @@ namespace MSGtoPSTConverter
 
             string cnt = "";
             char str;
-            int i = 0;
             // The final true lets a byte order mark override UTF-8 when detecting the encoding.
             objReader = new System.IO.StreamReader(file, System.Text.Encoding.UTF8, true);
             do
@@ -1153,8 +1141,6 @@ namespace MSGtoPSTConverter
                 {
                     cnt = cnt + str;
                 }
-                // The counter is never read. The loop ends only on EndOfStream.
-                i++;
             }
             while (!objReader.EndOfStream);
 
@@ -1295,8 +1281,6 @@ namespace MSGtoPSTConverter
             // least one element, or the cast or the index throws.
             if (o == null)
                 return StringTable.Get(2222);
-            // GetType on a non-null object has no effect here, since its result is discarded.
-            o.GetType();
             return ((Object[])o)[0].ToString();
         }
         /// <summary>
@@ -1422,7 +1406,7 @@ namespace MSGtoPSTConverter
                 try
                 {
                     // If thread is running then Suspend
-                    if (objthread.ThreadState.ToString() == ThreadState.Running.ToString())
+                    if (objthread.ThreadState == ThreadState.Running)
                     {
 
                         if (objthread != null)
@@ -1454,7 +1438,7 @@ namespace MSGtoPSTConverter
             try
             {
                 // If thread is running then Suspend
-                if (objthread.ThreadState.ToString() == ThreadState.Running.ToString())
+                if (objthread.ThreadState == ThreadState.Running)
                 {
 
                     if (objthread != null)
